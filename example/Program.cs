@@ -62,12 +62,16 @@ public static class Program
                 click();
                 Frames(0);
                 break;
-            case "click" when w.Length == 2 && Find(w[1])?.GetComponent<Collider2D>() != null:
-                Engine.Mouse(Find(w[1]).transform.position, true);
+            case "click" when w.Length == 2 && Find(w[1]) is GameObject o && o.GetComponent<Collider2D>() != null:
+                Engine.Mouse(o.transform.position, true);
                 Frames(0);
                 break;
-            case "hover" when w.Length == 1 || Find(w[1]) != null:
-                Engine.Mouse(w.Length == 1 ? null : Find(w[1]).transform.position);
+            case "hover" when w.Length == 1:
+                Engine.Mouse(null);
+                Frames(0);
+                break;
+            case "hover" when w.Length == 2 && Find(w[1]) is GameObject o:
+                Engine.Mouse(o.transform.position);
                 Frames(0);
                 break;
             default:
