@@ -14,7 +14,6 @@ public class Bullet : MonoBehaviour {
     // Start is called before the first frame update
     void Start()
     {
-        Time.timeScale = 1f;
     }
 
     // Update is called once per frame

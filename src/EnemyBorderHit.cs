@@ -25,7 +25,7 @@ public class EnemyBorderHit : MonoBehaviour
             // An enemy reaching the border costs one life, the same as hitting the player.
             Player.srca = Player.srca - 1;
             audio2.Play();
-            if (Player.srca <= 0)
+            if (Player.srca == 0)
             {
                 StartCoroutine(delayUmri());
                 Destroy(collision.gameObject);

@@ -16,7 +16,6 @@ public class EnemyMovement : MonoBehaviour
     // Start is called before the first frame update
     void Start()
     {
-        Time.timeScale = 1f;
         // Speed and redness are fixed once at spawn from the current score. Each full 1000 points
         // multiplies speed by 1.3 and adds 0.5 red, e.g. 2500 points gives 2.5 × 1.3² ≈ 4.2.
         int tempScore = Bullet.score;

@@ -112,9 +112,9 @@ public class Player : MonoBehaviour
             
         }
 
-        // Each lost life enables one more heart Animator. Values below 0 match no case, so death
-        // is triggered only when lives are exactly 0.
-        switch (srca) {
+        // Each lost life enables one more heart Animator. Values below 0 count as 0, so death is
+        // triggered however many lives are lost at once.
+        switch (Mathf.Max(srca, 0)) {
             case 3:
                 srce1.enabled = false;
                 srce2.enabled = false;

@@ -87,7 +87,7 @@ public class GameTests
     [Fact]
     public void PFreezesEnemiesAndSpawningUntilPressedAgain()
     {
-        Play("click Start", "wait 3.2", "press P");
+        Play("click Start", "wait 3.2", "press P", "press Space");
         var enemy = Newest("Enemy(Clone)");
         var y = enemy.transform.position.y;
         Assert.Contains("Paused", Program.Run("wait 3"));
@@ -120,6 +120,9 @@ public class GameTests
         Assert.Contains("Heart2: animator on\nHeart3: animator off", Program.Run("wait 1.5"));
         Assert.Contains("Heart3: animator on", Program.Run("wait 3"));
         Assert.Equal(0.2f, Time.timeScale);
+        Assert.StartsWith("[Gameover]", Program.Run("wait 1"));
+        Play("click Start");
+        Player.srca = -1;
         Assert.StartsWith("[Gameover]", Program.Run("wait 1"));
     }
 
