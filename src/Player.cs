@@ -143,16 +143,16 @@ public class Player : MonoBehaviour
         }
     }
 
-    IEnumerator Bullet2Shoot(GameObject bullet2)
+    IEnumerator Bullet2Shoot(GameObject bulletPrefab)
     {
         yield return new WaitForSeconds(0.05f);
         // GetChild(1) and GetChild(2) must be the two muzzle points in the ship's hierarchy order.
-        Destroy(Instantiate(bullet2, transform.GetChild(2).position, Quaternion.identity, parent), 1f);
+        Destroy(Instantiate(bulletPrefab, transform.GetChild(2).position, Quaternion.identity, parent), 1f);
     }
 
-    void Bullet1Shoot(GameObject bullet1)
+    void Bullet1Shoot(GameObject bulletPrefab)
     {
-        Destroy(Instantiate(bullet1, transform.GetChild(1).position, Quaternion.identity, parent), 1f);
+        Destroy(Instantiate(bulletPrefab, transform.GetChild(1).position, Quaternion.identity, parent), 1f);
     }
 
     private void OnCollisionEnter2D(Collision2D collision)
